@@ -39,7 +39,7 @@ public class AcceptState : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Every collider that enters is counted, but only "Pattern" exits decrement the count.
+	/// Every collider that enters is counted; a hit or a "Pattern" exit takes it off again.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D coll) {
 		col = true;
@@ -59,6 +59,7 @@ public class AcceptState : MonoBehaviour {
 				Destroy (other.gameObject);
 				green = true;
 				col = false;
+				collisionCount--;
 				anim.SetBool ("Green", true);
 			}
 		}else if(other.gameObject.name == "Left(Clone)") {
@@ -66,6 +67,7 @@ public class AcceptState : MonoBehaviour {
 				Destroy (other.gameObject);
 				green = true;
 				col = false;
+				collisionCount--;
 				anim.SetBool ("Green", true);
 			}
 		}else if(other.gameObject.name == "Right(Clone)") {
@@ -73,6 +75,7 @@ public class AcceptState : MonoBehaviour {
 				Destroy (other.gameObject);
 				green = true;
 				col = false;
+				collisionCount--;
 				anim.SetBool ("Green", true);
 			}
 		}else if(other.gameObject.name == "s(Clone)") {
@@ -80,6 +83,7 @@ public class AcceptState : MonoBehaviour {
 				Destroy (other.gameObject);
 				green = true;
 				col = false;
+				collisionCount--;
 				anim.SetBool ("Green", true);
 			}
 		}else if(other.gameObject.name == "a(Clone)") {
@@ -87,6 +91,7 @@ public class AcceptState : MonoBehaviour {
 				Destroy (other.gameObject);
 				green = true;
 				col = false;
+				collisionCount--;
 				anim.SetBool ("Green", true);
 			}
 		}else if(other.gameObject.name == "d(Clone)") {
@@ -94,6 +99,7 @@ public class AcceptState : MonoBehaviour {
 				Destroy (other.gameObject);
 				green = true;
 				col = false;
+				collisionCount--;
 				anim.SetBool ("Green", true);
 			}
 		}
