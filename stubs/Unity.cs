@@ -82,8 +82,8 @@ namespace UnityEngine {
 		}
 
 		static void Tell (string message) {
-			foreach (MonoBehaviour b in Behaviours ()) {
-				b.Send (message);
+			foreach (GameObject g in scene.ToList ()) {
+				g.SendMessage (message);
 			}
 		}
 
@@ -120,12 +120,8 @@ namespace UnityEngine {
 		}
 
 		static void Trigger (string message, BoxCollider2D a, BoxCollider2D b) {
-			foreach (MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour> ().ToList ()) {
-				m.Send (message, b);
-			}
-			foreach (MonoBehaviour m in b.gameObject.components.OfType<MonoBehaviour> ().ToList ()) {
-				m.Send (message, a);
-			}
+			a.gameObject.SendMessage (message, b);
+			b.gameObject.SendMessage (message, a);
 		}
 	}
 
@@ -133,7 +129,7 @@ namespace UnityEngine {
 		public string name;
 
 		public static void Destroy (Object obj) {
-			Engine.dying.Add (obj as GameObject ?? ((Component) obj).gameObject);
+			Engine.dying.Add ((GameObject) obj);
 		}
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
@@ -178,9 +174,9 @@ namespace UnityEngine {
 			return c;
 		}
 
-		public void SendMessage (string message) {
+		public void SendMessage (string message, params object[] args) {
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour> ().ToList ()) {
-				b.Send (message);
+				b.Send (message, args);
 			}
 		}
 	}
