@@ -12,6 +12,7 @@ namespace UnityEngine {
 	/// </summary>
 	public static class Engine {
 		public static int frame;
+		internal static int loadFrame;
 		public static List<GameObject> scene;
 		public static Dictionary<string, GameObject> prefabs;
 		public static List<Action> buildScenes;
@@ -43,6 +44,7 @@ namespace UnityEngine {
 			scene.Clear ();
 			dying.Clear ();
 			touching.Clear ();
+			loadFrame = frame;
 			buildScenes[index] ();
 		}
 
@@ -258,6 +260,7 @@ namespace UnityEngine {
 	public static class Time {
 		public static float time => Engine.frame * deltaTime;
 		public static float deltaTime => 0.02f;
+		public static float timeSinceLevelLoad => (Engine.frame - Engine.loadFrame) * deltaTime;
 	}
 
 	public enum KeyCode { LeftArrow, DownArrow, RightArrow }

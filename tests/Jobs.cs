@@ -45,6 +45,12 @@ public class Jobs {
 		prompt.transform.position = new Vector3 (4, 9, 0);
 		Run (0.62f);
 		Assert.DoesNotContain (prompt, Engine.scene);
+		// A reloaded round keeps to its schedule from the load.
+		GameObject.Find ("Reload").SendMessage ("OnMouseDown");
+		Run (0.72f);
+		Assert.Null (GameObject.Find ("s(Clone)"));
+		Run (0.74f);
+		Assert.NotNull (GameObject.Find ("s(Clone)"));
 	}
 
 	[Fact]

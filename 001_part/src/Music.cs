@@ -53,17 +53,18 @@ public class Music : MonoBehaviour
             float freq = this.freqData[i];
             float f2 = this.band[q];
             this.band[q] = (freq <= f2) ? f2 : freq;
-            // The threshold v-3 is passed at i = 0, 2, 6, 14, 30 and 62 for 64 bins, so q never
-            // goes past 6 and stays within band and g.
-            if (i > v - 3)
+            // A band is shown and reset where it ends: where the threshold v-3 is passed, at
+            // i = 0, 2, 6, 14, 30 and 62 for 64 bins, and at the last bin, so bands 0 to 6 are
+            // shown and q stays within band and g.
+            if (i > v - 3 || i == Extensions.get_length(this.freqData) - 1)
             {
-                q++;
-                v *= 2;
                 float j = (this.band[q]) * 32;
                 Vector3 g3 = this.g[q].transform.position;
                 g3.y = j;
                 this.g[q].transform.position = g3;
                 this.band[q] = 0;
+                q++;
+                v *= 2;
             }
         }
     }

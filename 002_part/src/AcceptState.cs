@@ -108,7 +108,8 @@ public class AcceptState : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Damage and Green each stay on for just over 0.2 s, then clear.
+		// Damage and Green each stay on for just over 0.2 s, then clear; a miss's angry clears with
+		// its damage.
 		if (damage) 
 		{
 			attackTimer += Time.deltaTime;
@@ -120,6 +121,7 @@ public class AcceptState : MonoBehaviour {
 		if (attackTimer > 0.2f) 
 		{ 
 			damage = false; 
+			angry = false;
 			anim.SetBool ("Damage", false);
 			attackTimer = 0;
 		}

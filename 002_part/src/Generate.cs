@@ -44,9 +44,9 @@ public class Generate : MonoBehaviour {
 	/// </summary>
 	void FixedUpdate ()
 	{
-		time =  Time.time; 
-		// Spawning stops at the limit or at the end of the shorter array. Time.time counts from
-		// application start.
+		time =  Time.timeSinceLevelLoad; 
+		// Spawning stops at the limit or at the end of the shorter array. The time counts from
+		// the scene's load, so a reloaded round starts its schedule over.
 		if(count < 73 && count < inputkey.Length && count < starttime.Length && time >= starttime[count]) 
 		{
 			Instantiate(Resources.Load(inputkey[count]), new Vector3(8f, 4f, 0f), Quaternion.identity);
