@@ -329,10 +329,3 @@ namespace UnityEngine {
 		}
 	}
 }
-
-namespace UnityScript.Lang {
-	/// <summary>Stand-in for UnityScript's array helpers.</summary>
-	public static class Extensions {
-		public static int get_length (Array array) => array.Length;
-	}
-}
