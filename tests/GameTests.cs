@@ -6,11 +6,11 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, each from the example's freshly loaded round at time 0,
-/// then the rules that the jobs rest on.
+/// One test for each thing the game does (prompts, hits, misses, hearts, keys, music, buttons),
+/// each from the example's freshly loaded round at time 0, then the rules that they rest on.
 /// </summary>
-public class Jobs {
-	public Jobs () {
+public class GameTests {
+	public GameTests () {
 		Program.Round ();
 	}
 
